@@ -9,7 +9,7 @@ namespace QuadaRo.Shared.Tests
     public class NotifyPropertyChangedTests
     {
         [Fact]
-        public void OnPropertyChangedRunsTheActionOfTheNamedPropertyOnly()
+        public void OnPropertyChangedRunsTheActionOfTheNamedPropertyOrOfAllProperties()
         {
             var quote = new Quote();
             var runs = 0;
@@ -17,8 +17,9 @@ namespace QuadaRo.Shared.Tests
 
             quote.Raise("Count");
             quote.Raise("Price");
+            quote.Raise(null);
 
-            Assert.Equal(1, runs);
+            Assert.Equal(2, runs);
         }
 
         [Fact]
@@ -46,10 +47,11 @@ namespace QuadaRo.Shared.Tests
             Assert.Same(handler, manager.Add(quote));
             quote.Raise("Price");
             quote.Raise("Count");
+            quote.Raise(null);
             manager.Remove(quote);
             quote.Raise("Price");
 
-            Assert.Equal(new object[] { quote, quote }, senders);
+            Assert.Equal(new object[] { quote, quote, quote, quote }, senders);
         }
 
         [Fact]
@@ -63,8 +65,9 @@ namespace QuadaRo.Shared.Tests
             forwarder.AddBinding("Price", "Count");
 
             sender.Raise("Price");
+            sender.Raise(null);
 
-            Assert.Equal(new[] { "before Total", "Total", "after Total", "Count" }, steps);
+            Assert.Equal(new[] { "before Total", "Total", "after Total", "Count", "before Total", "Total", "after Total", "Count" }, steps);
         }
 
         [Fact]

@@ -51,8 +51,16 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
         private void OwnerOnPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
             Action action;
-            // Only exact names match. A null PropertyName makes the lookup throw.
-            if (_actions.TryGetValue(args.PropertyName, out action))
+            // Only exact names match. A null or empty PropertyName means all properties changed,
+            // so every bound action runs.
+            if (string.IsNullOrEmpty(args.PropertyName))
+            {
+                foreach (var boundAction in _actions.Values)
+                {
+                    boundAction.Invoke();
+                }
+            }
+            else if (_actions.TryGetValue(args.PropertyName, out action))
             {
                 action.Invoke();
             }

@@ -55,7 +55,15 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
         private void SenderOnPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
             Action<object> action;
-            if (_actions.TryGetValue(args.PropertyName, out action))
+            // A null or empty PropertyName means all properties changed, so every bound action runs.
+            if (string.IsNullOrEmpty(args.PropertyName))
+            {
+                foreach (var boundAction in _actions.Values)
+                {
+                    boundAction.Invoke(sender);
+                }
+            }
+            else if (_actions.TryGetValue(args.PropertyName, out action))
             {
                 // Passes the event's sender argument, which the raising object chooses.
                 action.Invoke(sender);

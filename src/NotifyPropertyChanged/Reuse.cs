@@ -98,7 +98,18 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
         private void SenderOnPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
             ForwardingNode<T> commonProperties;
-            // Unbound names are ignored. A null PropertyName makes the lookup throw.
+            // A null or empty PropertyName means all properties changed, so the bindings of every
+            // sender property are forwarded.
+            if (string.IsNullOrEmpty(args.PropertyName))
+            {
+                foreach (var senderPropertyName in _map.Keys)
+                {
+                    SenderOnPropertyChanged(sender, new PropertyChangedEventArgs(senderPropertyName));
+                }
+                return;
+            }
+
+            // Unbound names are ignored.
             if (!_map.TryGetValue(args.PropertyName, out commonProperties)) { return; }
 
             do
