@@ -22,10 +22,10 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
 
             // Value-type members reach an object lambda wrapped in Convert. Example: x => x.Count
             // becomes Convert(x.Count).
-            var expr2 = expr as UnaryExpression;
-            if (expr2 != null)
+            var unaryExpr = expr as UnaryExpression;
+            if (unaryExpr != null)
             {
-                memberExpr = expr2.Operand as MemberExpression;
+                memberExpr = unaryExpr.Operand as MemberExpression;
             }
 
             if (expr is MemberExpression)
