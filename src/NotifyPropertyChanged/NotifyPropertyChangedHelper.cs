@@ -13,7 +13,7 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
             BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
         /// <exception cref="ArgumentException">Thrown when property can't be found.</exception>
-        internal static void VerfyProperty(INotifyPropertyChanged obj, string objName, string propertyName)
+        internal static void VerifyProperty(INotifyPropertyChanged obj, string objName, string propertyName)
         {
             // make sure the possed in string is valid for use.
             if (obj.GetType().GetProperty(propertyName, BindingFieldFlags) == null)

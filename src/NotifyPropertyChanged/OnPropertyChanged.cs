@@ -30,7 +30,7 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
             // stores any name.
             var propertyName = TypeInspection.NameOf(propertyExpr);
 
-            NotifyPropertyChangedHelper.VerfyProperty(_owner, "owner", propertyName);
+            NotifyPropertyChangedHelper.VerifyProperty(_owner, "owner", propertyName);
 
             AddBinding(propertyName, action);
         }

@@ -33,7 +33,7 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
         {
             var propertyName = TypeInspection.NameOf(propertyExpr);
 
-            NotifyPropertyChangedHelper.VerfyProperty(_sender, "sender", propertyName);
+            NotifyPropertyChangedHelper.VerifyProperty(_sender, "sender", propertyName);
 
             return AddBinding(propertyName, action);
         }

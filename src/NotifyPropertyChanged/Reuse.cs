@@ -87,12 +87,12 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
 
         protected void VerifySendingProperty(string senderPropertyName)
         {
-            VerfyProperty(_sender, "sender", senderPropertyName);
+            VerifyProperty(_sender, "sender", senderPropertyName);
         }
 
         protected void VerifyOwnerProperty(string ownerPropertyName)
         {
-            VerfyProperty(_owner, "owner", ownerPropertyName);
+            VerifyProperty(_owner, "owner", ownerPropertyName);
         }
 
         private void SenderOnPropertyChanged(object sender, PropertyChangedEventArgs args)
@@ -135,9 +135,9 @@ namespace QuadaRo.Shared.NotifyPropertyChanged
             while (commonProperties != null);
         }
 
-        private static void VerfyProperty(INotifyPropertyChanged obj, string objName, string propertyName)
+        private static void VerifyProperty(INotifyPropertyChanged obj, string objName, string propertyName)
         {
-            NotifyPropertyChangedHelper.VerfyProperty(obj, objName, propertyName);
+            NotifyPropertyChangedHelper.VerifyProperty(obj, objName, propertyName);
         }
     }
 
